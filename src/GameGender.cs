@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class GameGender : MonoBehaviour
 {
-	public GenderManager.GameGender gender;
+	public GenderManager.Gender gender;
 }

@@ -228,7 +228,7 @@ public class GameSceneController : MonoBehaviour
 
 		genderManager = GenderManager.Get ();
 		genderManager.ResetPlayerGender ();
-		playerGenderChar = (genderManager.GetPlayerGender () == Gender.MALE ? "m" : "f");
+		playerGenderChar = (genderManager.GetPlayerGender () == GenderManager.Gender.Male ? "m" : "f");
 
         itemScore = Instantiate(itemScorePrefab) as HUDItemScore;
         SetGameObjectToHUDCenter(itemScore.gameObject);
@@ -382,7 +382,7 @@ public class GameSceneController : MonoBehaviour
 			if (lives <= 0 && !dying) {
 				StartCoroutine(HandlePlayerDeath (0));
 			} else {
-				string chosenGender = (currentEnemy.GetComponent<GameGender>().gender == Gender.MALE ? "m" : "f");
+				string chosenGender = (currentEnemy.GetComponent<GameGender>().gender == GenderManager.Gender.Male ? "m" : "f");
 				SoundManager.PlaySfx("game_enemy_damage_" + chosenGender);
 			}
 		} else {
@@ -609,7 +609,7 @@ public class GameSceneController : MonoBehaviour
 			return;
         }
         Instantiate(enemyHurtEffect, currentEnemy.transform.Find("EnemyMesh/HeartDamage/BloodLarge").position, Quaternion.identity);
-        string chosenGender = (currentEnemy.GetComponent<GameGender>().gender == Gender.MALE ? "m" : "f");
+        string chosenGender = (currentEnemy.GetComponent<GameGender>().gender == GenderManager.Gender.Male ? "m" : "f");
         SoundManager.PlaySfx("game_enemy_damage_" + chosenGender);
     }
 
@@ -970,7 +970,7 @@ public class GameSceneController : MonoBehaviour
 		float shakeDecay = 0.06f * (0.55f / baseBeat.GetCurrentBeatTime());
         ShakeNow(0.7f, shakeDecay);
 
-		string chosenGender = (currentEnemy.GetComponent<GameGender>().gender == Gender.MALE ? "m" : "f");
+		string chosenGender = (currentEnemy.GetComponent<GameGender>().gender == GenderManager.Gender.Male ? "m" : "f");
 		SoundManager.PlaySfx("game_player_death_" + chosenGender);
         SoundManager.PlaySfx("game_enemy_heart_explode");
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using JsonFx.Json;
 using GoogleMobileAds.Api;
 
 
@@ -97,9 +96,12 @@ public class MenuGameController : MonoBehaviour {
 	}
 
     private void ExitGame() {
+        NativeAlert.onButtonPressed += ExitGameConfirm;
+        NativeAlert.Show(Localizer.Get("EXIT_GAME_CONFIRMATION_TITLE", true), Localizer.Get("EXIT_GAME_CONFIRMATION_TEXT", true), Localizer.Get("EXIT_GAME_CONFIRMATION_CONFIRM", true), Localizer.Get("EXIT_GAME_CONFIRMATION_CANCEL", true));
     }
 
     private void ExitGameConfirm(string buttonText) {
+        NativeAlert.onButtonPressed -= ExitGameConfirm;
         if (buttonText == Localizer.Get("EXIT_GAME_CONFIRMATION_CONFIRM", true)) {
             Application.Quit();
         }
@@ -260,6 +262,7 @@ public class MenuGameController : MonoBehaviour {
                     navigateToAfterLogin = GameServiceFunction.Achievements;
                     if(Application.platform == RuntimePlatform.Android) {
                         BindAlertListeners();
+                        NativeAlert.Show(Localizer.Get("ACHIEVEMENTS_G+_LOGIN_NEEDED_TITLE", true), Localizer.Get("ACHIEVEMENTS_G+_LOGIN_NEEDED_TEXT", true), Localizer.Get("ACHIEVEMENTS_G+_LOGIN_NEEDED_LOGIN", true), Localizer.Get("ACHIEVEMENTS_G+_LOGIN_NEEDED_CANCEL", true));
                     }
                 }
 				break;
@@ -283,6 +286,7 @@ public class MenuGameController : MonoBehaviour {
                     if(Application.platform == RuntimePlatform.Android) {
                         if(SettingsManager.Get().CurrentGameService == SettingsManager.GameService.GooglePlayGameServices) {
                             BindAlertListeners();
+                            NativeAlert.Show(Localizer.Get("G+_LOGOUT_TITLE", true), Localizer.Get("G+_LOGOUT_TEXT", true), Localizer.Get("G+_LOGOUT_CONFIRM", true), Localizer.Get("G+_LOGOUT_CANCEL", true));
                         }
                     }
                 } else {
@@ -320,9 +324,11 @@ public class MenuGameController : MonoBehaviour {
 	}
 
     private void BindAlertListeners() {
+        NativeAlert.onButtonPressed += OnGoogleLoginAlertButton;
     }
 
     private void RemoveAlertListeners() {
+        NativeAlert.onButtonPressed -= OnGoogleLoginAlertButton;
     }
 
 	/// <summary>

@@ -257,6 +257,11 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		return true;
 	}
 
+	public GameObject GetGameObject()
+	{
+		return base.gameObject;
+	}
+
 	/// <summary>
 	/// Stops the countdown, blink and particle coroutines first so they cannot call End again or
 	/// recolour afterwards.

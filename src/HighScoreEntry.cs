@@ -1,0 +1,4 @@
+public class HighScoreEntry {
+
+	public int value;
+}

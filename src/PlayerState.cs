@@ -1,0 +1,7 @@
+public static class PlayerState {
+
+	public enum GameMode {
+		Normal,
+		Zen
+	}
+}
