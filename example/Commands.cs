@@ -22,16 +22,26 @@ public class Commands {
 		if (words.Length == 0) {
 			return true;
 		}
-		string rest = line.Trim().Substring(words[0].Length).Trim();
-		switch (words[0]) {
+		try {
+			return Run(words[0], words.Skip(1).ToArray(), line.Trim().Substring(words[0].Length).Trim());
+		} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+			Engine.Print(Usage);
+			return true;
+		}
+	}
+
+	const string Usage = "commands: wait S, tap NAME, drag X1 Y1 X2 Y2 ..., back, answer TEXT, show, quit";
+
+	bool Run (string command, string[] args, string rest) {
+		switch (command) {
 			case "wait":
-				Engine.Run(Number(words[1]));
+				Engine.Run(Number(args[0]));
 				break;
 			case "tap":
 				Tap(rest);
 				break;
 			case "drag":
-				Drag(words.Skip(1).Select(Number).ToArray());
+				Drag(args.Select(Number).ToArray());
 				break;
 			case "back":
 				Engine.QueueKeyDown(KeyCode.Escape);
@@ -48,7 +58,7 @@ public class Commands {
 			case "quit":
 				return false;
 			default:
-				Engine.Print("commands: wait S, tap NAME, drag X1 Y1 X2 Y2 ..., back, answer TEXT, show, quit");
+				Engine.Print(Usage);
 				break;
 		}
 		return !Engine.QuitRequested;
@@ -100,7 +110,8 @@ public class Commands {
 		foreach (GameObject go in Engine.SceneObjects) {
 			Renderer renderer = go.GetComponent<Renderer>();
 			TextMesh text = go.GetComponent<TextMesh>();
-			if (!go.activeInHierarchy || (text == null && (renderer == null || !renderer.enabled))) {
+			bool draws = text != null ? text.text != "" : renderer != null && renderer.enabled;
+			if (!go.activeInHierarchy || !draws) {
 				continue;
 			}
 			Camera camera = go.GetComponentInParent<Camera>() ?? Camera.main;

@@ -17,14 +17,15 @@ public static class GameScene {
 		Camera hudCamera = MakeCamera("Hud Camera", true);
 		hudCamera.cullingMask = TouchAware;
 		hudCamera.depth = 1f;
-		Transform hud = Make("HUD", hudCamera.transform, 0f, 0f).transform;
+		// Paths and targets lie 5 in front of the HUD camera, as the HUD does.
+		Transform hud = Make("HUD", hudCamera.transform, 0f, 0f, 5f).transform;
 		Hud(hud);
 		HUDMultiplier(hud);
 		MainButton pause = Button<MainButton>("PauseButton", hud, 8.2f, -4.3f, "pause", 1f);
-		pause.transform.localPosition += Vector3.forward * 5f;
 		GameObject quitMenu = QuitMenu(hud);
-		GameObject hudCenter = Make("HudCenter", hud, 0f, 0f, 1f);
-		GameObject bloodScreen = Quad("BloodScreen", hud, 0f, 0f, 18f, 10f, Red, 8f);
+		// Item scores go where their item was, in the HUD camera's space.
+		GameObject hudCenter = Make("HudCenter", hudCamera.transform, 0f, 0f);
+		GameObject bloodScreen = Quad("BloodScreen", hud, 0f, 0f, 18f, 10f, Red, 3f);
 		bloodScreen.SetActive(false);
 		WrongHit wrongHit = Make("WrongHit", hudCamera.transform, 0f, 0f, 12f).AddComponent<WrongHit>();
 		wrongHit.transform.localScale = new Vector3(20f, 12f, 1f);
@@ -54,7 +55,10 @@ public static class GameScene {
 		game.tutorialControllerPrefab = Tutorial();
 		game.quitMenu = quitMenu;
 		game.pauseGameButton = pause;
-		game.enemies = new List<GameObject> { Enemy("EnemyMale", GenderManager.Gender.Male), Enemy("EnemyFemale", GenderManager.Gender.Female) };
+		// The pool takes an inactive one: enough that some are free while the killed ones fall.
+		for (int i = 0; i < 4; i++) {
+			game.enemies.Add(Enemy("Enemy" + i, i % 2 == 0 ? GenderManager.Gender.Male : GenderManager.Gender.Female));
+		}
 		for (int i = 0; i < 4; i++) {
 			// One position per quarter turn of the main camera, facing it.
 			float angle = 90f * i;
@@ -70,9 +74,6 @@ public static class GameScene {
 		game.itemScorePrefab = ItemScore();
 		game.scoreHighscore = Text("ScoreHighscore", hud, 0f, 3.7f, "", Grey);
 		game.killHighscore = Text("KillHighscore", hud, 7f, 3.7f, "", Grey);
-		foreach (TextMesh text in new[] { game.scoreHighscore, game.killHighscore }) {
-			text.transform.localPosition += Vector3.forward * 5f;
-		}
 		game.enemyHurtEffect = Particles("EnemyHurtEffect");
 		game.levels.Add(Level("Level"));
 		game.levelsRetina.Add(Level("LevelRetina"));
@@ -84,8 +85,8 @@ public static class GameScene {
 	/// <summary>
 	/// Lives with a heart that beats while vulnerable, points, time and kills along the top.
 	/// </summary>
-	static HUDUpdater Hud (Transform hud) {
-		Transform top = Make("HUDTop", hud, 0f, 4.3f, 5f).transform;
+	static void Hud (Transform hud) {
+		Transform top = Make("HUDTop", hud, 0f, 4.3f).transform;
 		HUDUpdater updater = hud.gameObject.AddComponent<HUDUpdater>();
 		updater.heartBeat = Quad("Heart", top, -8f, 0f, 0.7f, 0.7f, Red);
 		updater.heartBeatBroken = Quad("HeartBroken", top, -8f, 0f, 0.7f, 0.7f, Grey);
@@ -95,7 +96,6 @@ public static class GameScene {
 		updater.pointsCount = Text("Points", top, 0f, 0f, "0", Color.white);
 		updater.enemyHealthMesh = Text("Kills", top, 7f, 0f, "", Color.white);
 		updater.enemyDamageFX = Particles("KillsFX", updater.enemyHealthMesh.transform);
-		return updater;
 	}
 
 	/// <summary>
@@ -115,7 +115,7 @@ public static class GameScene {
 			multiplier.multiplierCountUps.Add(step);
 		}
 
-		GameObject popup = Make("MultiplierPopup", hud, 0f, 1f, 5f);
+		GameObject popup = Make("MultiplierPopup", hud, 0f, 1f);
 		popup.AddComponent<ScaleInOut>();
 		HUDMultiplierChanged changed = popup.AddComponent<HUDMultiplierChanged>();
 		changed.multiplierMesh = FadingText("MultiplierPopupText", popup.transform, 0f, 0f, "", Red);
@@ -126,11 +126,11 @@ public static class GameScene {
 
 	// Pausing shows it; its background keeps taps from the miss layer behind.
 	static GameObject QuitMenu (Transform hud) {
-		GameObject quitMenu = Make("QuitMenu", hud, 0f, 0f, 4f);
+		GameObject quitMenu = Make("QuitMenu", hud, 0f, 0f, -1f);
 		Text("PausedText", quitMenu.transform, 0f, 1.5f, "PAUSED", Color.white);
 		Button("ResumeButton", quitMenu.transform, 0f, 0f, "resume");
 		Button("QuitButton", quitMenu.transform, 0f, -1.2f, "quit");
-		GameObject background = Quad("PauseBackground", quitMenu.transform, 0f, 0f, 18f, 10f, new Color(0f, 0f, 0f, 0.7f), 2f);
+		GameObject background = Quad("PauseBackground", quitMenu.transform, 0f, 0f, 18f, 10f, new Color(0f, 0f, 0f, 0.7f), 0.5f);
 		background.layer = (int)Layers.TouchAware;
 		background.AddComponent<BoxCollider>();
 		background.AddComponent<BlockClickLayer>();
@@ -203,13 +203,12 @@ public static class GameScene {
 			Page("TutorialPage3", "Miss one and your heart races; miss the next too and you lose a life.")
 		};
 		tutorial.background = Quad("TutorialBackground", root.transform, 0f, 0f, 1f, 1f, new Color(0f, 0f, 0f, 0.85f), 3f);
-		tutorial.buttonPrevious = Button("TutorialPrevious", root.transform, -7f, -4.3f, "left");
-		tutorial.buttonNext = Button("TutorialNext", root.transform, 7f, -4.3f, "right");
-		tutorial.tutLeft = Button("LeftHandedButton", root.transform, -2f, -2.5f, "lefthanded").gameObject;
-		tutorial.tutRight = Button("RightHandedButton", root.transform, 2f, -2.5f, "righthanded").gameObject;
-		foreach (Transform button in new[] { tutorial.buttonPrevious.transform, tutorial.buttonNext.transform, tutorial.tutLeft.transform, tutorial.tutRight.transform }) {
-			button.localPosition += Vector3.forward * 2f;
-		}
+		// Between the pages and the background.
+		Transform controls = Make("TutorialControls", root.transform, 0f, 0f, 2f).transform;
+		tutorial.buttonPrevious = Button("TutorialPrevious", controls, -7f, -4.3f, "left");
+		tutorial.buttonNext = Button("TutorialNext", controls, 7f, -4.3f, "right");
+		tutorial.tutLeft = Button("LeftHandedButton", controls, -2f, -2.5f, "lefthanded").gameObject;
+		tutorial.tutRight = Button("RightHandedButton", controls, 2f, -2.5f, "righthanded").gameObject;
 		tutorial.hudHintPrefab = Text(Engine.Prefab("HudHint"), "Your lives, points and time are up here", Color.white).gameObject.AddComponent<ColorTransition>();
 		return tutorial;
 	}
@@ -238,7 +237,7 @@ public static class GameScene {
 	}
 
 	static HUDWaveRatingController WaveRating (Transform hud) {
-		GameObject root = Make("WaveRating", hud, 0f, 1.5f, 5f);
+		GameObject root = Make("WaveRating", hud, 0f, 1.5f);
 		HUDWaveRatingController rating = root.AddComponent<HUDWaveRatingController>();
 		rating.slider = Quad("WaveBanner", root.transform, 0f, 0f, 10f, 1.6f, Red, 0.5f).AddComponent<SlideWithUvStatic>();
 		rating.waveCounter = FadingText("WaveCounter", root.transform, 0f, 0.3f, "", Color.white).GetComponent<ColorTransition>();

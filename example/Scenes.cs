@@ -127,7 +127,6 @@ public static class Scenes {
 		GameObject go = new GameObject(name);
 		Camera camera = go.AddComponent<Camera>();
 		camera.orthographic = orthographic;
-		camera.orthographicSize = 5f;
 		return camera;
 	}
 

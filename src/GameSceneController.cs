@@ -327,7 +327,7 @@ public class GameSceneController : MonoBehaviour
 	/// </summary>
 	private void ShowIntro () {
 		wrongCollider.Deactivate ();
-		IntroController myIntroController = Instantiate (normalIntroPrefab) as IntroController;
+		IntroController myIntroController = Instantiate (isZenMode ? zenIntroPrefab : normalIntroPrefab) as IntroController;
 		Transform introTransform = myIntroController.gameObject.transform;
 		Vector3 pos = introTransform.localPosition;
 

@@ -307,6 +307,9 @@ public class MenuGameController : MonoBehaviour {
 				break;
 
 			case "closeHelp":
+				if (titleTaglineMain){
+					titleTaglineMain.gameObject.SetActive(true);
+				}
 				mainMenu.gameObject.SetActive(true);
 				startMenu.gameObject.SetActive(true);
 				helpScreen.gameObject.SetActive(false);

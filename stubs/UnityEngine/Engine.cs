@@ -36,7 +36,7 @@ namespace UnityEngine {
 		/// <summary>Exceptions thrown by scripts; like Unity, the engine logs them and goes on.</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
-		public static string PlayerPrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "heartbeat", "prefs.txt");
+		public static string PlayerPrefsFile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "heartbeat", "prefs.txt");
 
 		public static bool QuitRequested { get; internal set; }
 		public static string CurrentScene { get; private set; }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -22,11 +23,12 @@ public class SceneTests : EngineTest {
 	/// Runs the commands and returns what they printed.
 	/// </summary>
 	private string Run (params string[] lines) {
-		int start = output.GetStringBuilder().Length;
+		StringBuilder printed = output.GetStringBuilder();
+		int start = printed.Length;
 		foreach (string line in lines) {
 			commands.Execute(line);
 		}
-		return output.ToString().Substring(start);
+		return printed.ToString(start, printed.Length - start);
 	}
 
 	private string Load (string scene, params string[] lines) {
@@ -102,8 +104,9 @@ public class SceneTests : EngineTest {
 		Assert.Contains("\"Left-handed\"", restarted);
 		Assert.Matches("MusicButton .* #80808080", restarted);
 
-		// Zen was chosen before the restart.
-		Run("tap PlayButton", "wait 1");
+		// Zen was chosen before the restart; start fades out first.
+		Assert.Contains("FadePlane (640, 360)", Run("tap PlayButton", "wait 0.2", "show"));
+		Run("wait 1");
 		Assert.Equal("ZenScene", Engine.CurrentScene);
 		Load("MenuScene", "tap ModePrevButton", "tap PlayButton", "wait 1");
 		Assert.Equal("GameScene", Engine.CurrentScene);
@@ -128,7 +131,7 @@ public class SceneTests : EngineTest {
 		}
 		Assert.True(waveShown);
 		string shown = Run("show");
-		Assert.Contains("Kills (1162, 669) \"5\"", shown);
+		Assert.Contains("Kills (1144, 670) \"5\"", shown);
 		Assert.Matches("Points .* \"[1-9]", shown);
 		Assert.Contains("game_player_death_", output.ToString());
 
@@ -179,27 +182,31 @@ public class SceneTests : EngineTest {
 	}
 
 	[Fact]
-	public void LoginLogoutAchievementsAndThePacifist () {
-		string asked = Load("MenuScene", "wait 0.1", "tap AchievementsButton");
-		Assert.Contains("Alert: ", asked);
-		string loggedIn = Run("answer Log in");
-		Assert.Contains("Social: achievements", loggedIn);
+	public void LoginLogoutAchievementsAndThePacifistAndTimeAchievements () {
+		Assert.Contains("Alert: Login needed", Load("MenuScene", "wait 0.1", "tap AchievementsButton"));
+		Assert.Contains("Social: achievements", Run("answer Log in"));
 		Assert.Matches("GooglePlusButton .* #808080FF", Run("show"));
-
-		Assert.Contains("Alert: ", Run("tap GooglePlusButton"));
+		Assert.Contains("Alert: Google Play Games", Run("tap GooglePlusButton"));
 		Run("answer Log out");
 		Assert.Matches("GooglePlusButton .* #80808080", Run("show"));
 
+		// Logged in again: a round left untouched for a minute, then played for five.
 		Run("tap GooglePlusButton");
 		string pacifist = Load("GameScene", "wait 70");
 		Assert.Contains("Pacifist Achievement triggered", pacifist);
 		Assert.Contains("Social: achievement pacifist 100%", pacifist);
+		string played = "";
+		for (int i = 0; i < 2000 && !played.Contains("5mins"); i++) {
+			PlayItem();
+			played = Run("wait 0.2");
+		}
+		Assert.Contains("Social: achievement 5mins 100%", played);
 	}
 
 	[Fact]
 	public void TestSceneTargetTurnsGreenWhenTappedInItsWindowAndASwipeIsFound () {
 		Assert.Matches("TestTouchlet\\(Clone\\) \\(640, 360\\) #FF0000FF", Load("TestScene", "wait 0.5", "show"));
 		Assert.Contains("TestTouchlet(Clone) (640, 360) #00FF00FF", Run("wait 1.5", "tap TestTouchlet(Clone)", "show"));
-		Assert.Contains("Found a swipe!  Direction: Right", Run("drag 300 500 700 500"));
+		Assert.Contains("Found a swipe!  Direction: Right", Run("drag 300 500 600 500"));
 	}
 }
