@@ -10,9 +10,9 @@ public static class IntroScene {
 		Transform camera = MainCamera(true).transform;
 
 		GameObject page1 = Make("StudioPage", camera, 0f, 0f, 5f);
-		Text("StudioName", page1.transform, 0f, 0.5f, "GALDAVO STUDIOS", Color.white);
+		Text("StudioName", page1.transform, 0f, 0.5f, "THE STUDIO", Color.white);
 		GameObject page2 = Make("PresentsPage", camera, 0f, 0f, 5f);
-		Text("Presents", page2.transform, 0f, 0.5f, "presents TOUCH OF DEATH", Color.white);
+		Text("Presents", page2.transform, 0f, 0.5f, "presents HEARTBEAT", Color.white);
 
 		// In front of the pages, black until the first fade.
 		Quad("DarkenPlane", camera, 0f, 0f, 18f, 10f, Color.black, 1f);

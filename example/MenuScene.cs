@@ -13,7 +13,7 @@ public static class MenuScene {
 		Transform camera = MainCamera(true).transform;
 		Transform menu = Make("Menu", null, 0f, 0f, 10f).transform;
 
-		Transform titleMain = Text("Title", menu, 0f, 4f, "TOUCH OF DEATH", Color.white).transform;
+		Transform titleMain = Text("Title", menu, 0f, 4f, "HEARTBEAT", Color.white).transform;
 		Transform titleCredits = Text("CreditsTitle", menu, 0f, 4f, "CREDITS", Color.white).transform;
 		titleCredits.gameObject.SetActive(false);
 		GongShake gong = Quad("Gong", menu, -6.5f, 3.8f, 1.2f, 1.2f, Gold).AddComponent<GongShake>();
@@ -37,7 +37,7 @@ public static class MenuScene {
 		Button<GameCenterButton>("GameCenterButton", main, 1.8f, -1.8f, "gamecenter");
 
 		Transform credits = Make("CreditsMenu", menu, 0f, 0f).transform;
-		Text("CreditsText", credits, 0f, 0.5f, "A game by Galdavo Studios", Color.white);
+		Text("CreditsText", credits, 0f, 0.5f, "A heartbeat rhythm game", Color.white);
 		Button("CloseCreditsButton", credits, 0f, -3.7f, "closeCredits");
 		credits.gameObject.SetActive(false);
 

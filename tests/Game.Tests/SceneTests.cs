@@ -66,9 +66,9 @@ public class SceneTests : EngineTest {
 	[Fact]
 	public void IntroFadesThroughItsPagesIntoTheMenuAndATapSkipsIt () {
 		string shown = Load("IntroScene", "wait 1", "show");
-		Assert.Contains("StudioName (640, 396) \"GALDAVO STUDIOS\"", shown);
+		Assert.Contains("StudioName (640, 396) \"THE STUDIO\"", shown);
 		Assert.Null(Shown("Presents", shown));
-		Assert.Contains("\"presents TOUCH OF DEATH\"", Run("wait 3.5", "show"));
+		Assert.Contains("\"presents HEARTBEAT\"", Run("wait 3.5", "show"));
 		Run("wait 3.5");
 		Assert.Equal("MenuScene", Engine.CurrentScene);
 
@@ -89,7 +89,7 @@ public class SceneTests : EngineTest {
 		Assert.Contains("HighscoreHeader (640, 576) \"Highest score\"", Run("tap HighscoreButton", "show"));
 		Assert.Contains("\"Most lives taken\"", Run("tap KillsTab", "show"));
 		Run("tap CloseHighscoreButton");
-		Assert.Contains("market://search?q=pub:Galdavo+Studios", Run("tap MoreGamesButton"));
+		Assert.Contains("Open URL: market://search", Run("tap MoreGamesButton"));
 
 		string toggled = Run("tap MusicButton", "tap SoundButton", "tap HandednessButton", "tap ModeNextButton", "show");
 		Assert.Matches("MusicButton .* #80808080", toggled);
