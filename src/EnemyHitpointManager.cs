@@ -2,31 +2,11 @@ using UnityEngine;
 
 /// <summary>
 /// The number of successful moves an enemy takes to kill, drawn from its possibilities, which move
-/// on every enemiesPerIncrement kills as TouchItemAmountManager's do.
+/// on every enemiesPerIncrement kills: TouchItemAmountManager's rules for another value.
 /// </summary>
-public class EnemyHitpointManager : AbstractPossibilityBalanceManager {
+public class EnemyHitpointManager : TouchItemAmountManager {
 
-	public int enemiesPerIncrement = 1;
-
-	private int enemyKillCount;
-
-	public static EnemyHitpointManager Get () {
+	public static new EnemyHitpointManager Get () {
 		return SbManagerProvider.Get<EnemyHitpointManager>();
-	}
-
-	public void StartLevel () {
-		Init();
-		enemyKillCount = 0;
-		// Zero would make the modulo in OnEnemyDeath throw.
-		if (enemiesPerIncrement == 0) {
-			enemiesPerIncrement = 1;
-		}
-	}
-
-	public void OnEnemyDeath () {
-		enemyKillCount++;
-		if (enemyKillCount % enemiesPerIncrement == 0) {
-			Increment();
-		}
 	}
 }
