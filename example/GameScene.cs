@@ -72,8 +72,8 @@ public static class GameScene {
 		game.waveRating = WaveRating(hud);
 		game.hudCenter = hudCenter;
 		game.itemScorePrefab = ItemScore();
-		game.scoreHighscore = Text("ScoreHighscore", hud, 0f, 3.7f, "", Grey);
-		game.killHighscore = Text("KillHighscore", hud, 7f, 3.7f, "", Grey);
+		game.scoreHighscore = Text("ScoreHighscore", hud, 0f, 3.7f, "", Color.gray);
+		game.killHighscore = Text("KillHighscore", hud, 7f, 3.7f, "", Color.gray);
 		game.enemyHurtEffect = Particles("EnemyHurtEffect");
 		game.levels.Add(Level("Level"));
 		game.levelsRetina.Add(Level("LevelRetina"));
@@ -89,7 +89,7 @@ public static class GameScene {
 		Transform top = Make("HUDTop", hud, 0f, 4.3f).transform;
 		HUDUpdater updater = hud.gameObject.AddComponent<HUDUpdater>();
 		updater.heartBeat = Quad("Heart", top, -8f, 0f, 0.7f, 0.7f, Red);
-		updater.heartBeatBroken = Quad("HeartBroken", top, -8f, 0f, 0.7f, 0.7f, Grey);
+		updater.heartBeatBroken = Quad("HeartBroken", top, -8f, 0f, 0.7f, 0.7f, Color.gray);
 		updater.heartBeatBroken.SetActive(false);
 		updater.heartCount = Text("Lives", top, -7.2f, 0f, "", Color.white);
 		updater.timerMesh = Text("Timer", top, -4.5f, 0f, "0:00", Color.white);
@@ -109,9 +109,9 @@ public static class GameScene {
 		multiplier.comboUpSfx = Particles("ComboUpFX", multiplier.multiplier.transform);
 		multiplier.comboDownSfx = Particles("ComboDownFX", multiplier.multiplier.transform);
 		for (int i = 0; i < 5; i++) {
-			HUDSequenceItem step = Quad("MultiplierStep" + (i + 1), top, 3.2f + 0.4f * i, -0.6f, 0.3f, 0.3f, Grey).AddComponent<HUDSequenceItem>();
+			HUDSequenceItem step = Quad("MultiplierStep" + (i + 1), top, 3.2f + 0.4f * i, -0.6f, 0.3f, 0.3f, Color.gray).AddComponent<HUDSequenceItem>();
 			step.activeMaterial = Paint(Color.white);
-			step.inactiveMaterial = Paint(Grey);
+			step.inactiveMaterial = Paint(Color.gray);
 			multiplier.multiplierCountUps.Add(step);
 		}
 
@@ -260,7 +260,7 @@ public static class GameScene {
 	// The points of a finished item, coloured by its rating.
 	static HUDItemScore ItemScore () {
 		HUDItemScore score = Alert("ItemScore", "", Color.white).AddComponent<HUDItemScore>();
-		Color[] colors = { Grey, Color.white, new Color(0.4f, 0.7f, 1f, 1f), Green, new Color(1f, 0.8f, 0.2f, 1f) };
+		Color[] colors = { Color.gray, Color.white, new Color(0.4f, 0.7f, 1f, 1f), Green, new Color(1f, 0.8f, 0.2f, 1f) };
 		for (int i = 0; i < colors.Length; i++) {
 			score.ratingMap.Add(new HUDItemScore.RatingMap { rating = (PointManager.Rating)i, color = colors[i] });
 		}

@@ -7,7 +7,6 @@ using UnityEngine;
 /// </summary>
 public static class Scenes {
 
-	public static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f, 1f);
 	public static readonly Color Clear = new Color(1f, 1f, 1f, 0f);
 
 	/// <summary>
@@ -101,7 +100,7 @@ public static class Scenes {
 	/// A tappable quad: a box collider on the TouchAware layer and a MainButton (or subclass).
 	/// </summary>
 	public static T Button<T> (string name, Transform parent, float x, float y, string id, float w = 2.4f, float h = 0.8f) where T : MainButton {
-		GameObject go = Quad(name, parent, x, y, w, h, Grey);
+		GameObject go = Quad(name, parent, x, y, w, h, Color.gray);
 		return Tappable<T>(go, id);
 	}
 
