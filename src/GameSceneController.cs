@@ -580,6 +580,7 @@ public class GameSceneController : MonoBehaviour
         }
 
         if ((Time.time - abortGamePressedTime) < 3f) {
+            ResumeGame();
             AbortGame();
         } else {
             abortGamePressedTime = Time.time;

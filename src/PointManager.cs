@@ -106,13 +106,15 @@ public class PointManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The rounded average rating of the wave's items (Slow before any), from the strings file.
+	/// The rounded average rating of the wave's items (Slow before any), from the strings file;
+	/// read once a wave has ended, it starts the next wave's tally.
 	/// </summary>
 	public string GetLocalizedNameForCurrentWaveRating () {
 		Rating rating = Rating.Slow;
 		if (waveRatedItems > 0) {
 			rating = (Rating)Mathf.RoundToInt((float)waveRatingSum / waveRatedItems);
 		}
+		ResetWave();
 		return Localizer.Get("WAVE_RATING_" + rating.ToString().ToUpper(), true);
 	}
 }

@@ -236,9 +236,10 @@ public class GameRulesTests : EngineTest {
 			Assert.Equal(10, points.GetAndAddPointsForMovelet(4f, 30f, 1));
 			Assert.Equal(new[] { PointManager.Rating.Perfect, PointManager.Rating.Great, PointManager.Rating.Good, PointManager.Rating.Okay, PointManager.Rating.Slow }, ratings);
 			Assert.Equal(150 + 40 + 30 + 20 + 10, points.GetPoints());
-			// The wave's rating is the average of its items'.
+			// The wave's rating is the average of its items'; once read, the next wave is rated apart.
 			Assert.Equal("Good", points.GetLocalizedNameForCurrentWaveRating());
-			points.ResetWave();
+			points.GetAndAddPointsForMovelet(4f, 0.5f, 1);
+			Assert.Equal("Perfect", points.GetLocalizedNameForCurrentWaveRating());
 			Assert.Equal("Too slow", points.GetLocalizedNameForCurrentWaveRating());
 		} finally {
 			PointManager.onPointsChange -= OnPoints;

@@ -179,6 +179,11 @@ public class SceneTests : EngineTest {
 		Assert.Equal("GameScene", Engine.CurrentScene);
 		Run("back", "wait 3");
 		Assert.Equal("MenuScene", Engine.CurrentScene);
+
+		// Paused, the back key twice ends the round too, and the results follow.
+		Load("GameScene", "wait 6", "tap PauseButton", "back", "back", "wait 3");
+		Assert.Equal("MenuScene", Engine.CurrentScene);
+		Assert.Contains("StatsSubtitle", Run("wait 3", "show"));
 	}
 
 	[Fact]
