@@ -21,9 +21,7 @@ namespace UnityEngine {
 		private static int deferDepth;
 
 		internal static double time;
-		internal static double unscaledTime;
 		internal static float deltaTime;
-		internal static float unscaledDeltaTime;
 		internal static long frame;
 		internal static string pendingScene;
 		internal static int screenWidth = 1280;
@@ -89,8 +87,8 @@ namespace UnityEngine {
 			Exceptions.Clear();
 			Social.Reset();
 			PlayerPrefs.Unload();
-			time = unscaledTime = 0;
-			deltaTime = unscaledDeltaTime = 0;
+			time = 0;
+			deltaTime = 0;
 			frame = 0;
 			Time.timeScale = 1f;
 			deferDepth = 0;
@@ -129,8 +127,6 @@ namespace UnityEngine {
 		/// <summary>Runs one frame: input, Start, Update, coroutines, due destroys and a pending scene load.</summary>
 		public static void Step(float delta = 1f / 30f) {
 			frame++;
-			unscaledDeltaTime = delta;
-			unscaledTime += delta;
 			deltaTime = delta * Time.timeScale;
 			time += deltaTime;
 			Input.currentTouches = queuedTouches.Count > 0 ? queuedTouches.Dequeue() : new Touch[0];

@@ -10,9 +10,6 @@ namespace UnityEngine {
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
-
 	public enum SendMessageOptions {
 		RequireReceiver,
 		DontRequireReceiver
@@ -60,20 +57,6 @@ namespace UnityEngine {
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target as GameObject ?? (target as Component).gameObject;
 			go.transform.root.gameObject.dontDestroyOnLoad = true;
-		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-
-		public static Object FindObjectOfType(Type type) {
-			foreach (GameObject go in Engine.SceneObjects) {
-				if (go.activeInHierarchy) {
-					Component c = go.GetComponent(type);
-					if (c != null) {
-						return c;
-					}
-				}
-			}
-			return null;
 		}
 	}
 
@@ -177,12 +160,6 @@ namespace UnityEngine {
 			return Engine.SceneObjects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			if (!Engine.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver) {
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-			}
-		}
-
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 			bool received = false;
 			foreach (Transform t in transform.SelfAndDescendants().ToList()) {
@@ -216,14 +193,9 @@ namespace UnityEngine {
 		public bool CompareTag(string other) { return owner.tag == other; }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
-		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			owner.SendMessage(methodName, value, options);
-		}
 
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
 			owner.BroadcastMessage(methodName, parameter, options);

@@ -62,11 +62,5 @@ namespace UnityEngine {
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
-			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
-			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-			return hits.Length > 0;
-		}
 	}
 }

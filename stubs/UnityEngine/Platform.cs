@@ -12,8 +12,6 @@ namespace UnityEngine {
 	public static class Time {
 		public static float time { get { return (float)Engine.time; } }
 		public static float deltaTime { get { return Engine.deltaTime; } }
-		public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
-		public static float realtimeSinceStartup { get { return (float)Engine.unscaledTime; } }
 		public static int frameCount { get { return (int)Engine.frame; } }
 		public static float timeScale = 1f;
 	}
@@ -29,15 +27,11 @@ namespace UnityEngine {
 	public struct Touch {
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode {
-		None = 0,
-		Escape = 27,
-		Space = 32,
-		Menu = 319
+		Escape = 27
 	}
 
 	public static class Input {
@@ -51,18 +45,11 @@ namespace UnityEngine {
 	}
 
 	public enum RuntimePlatform {
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11,
-		LinuxPlayer = 13
+		Android = 11
 	}
 
 	public static class Application {
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static string loadedLevelName { get { return Engine.CurrentScene; } }
 
 		/// <summary>The scene loads at the end of the frame.</summary>
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
@@ -127,20 +114,7 @@ namespace UnityEngine {
 
 		private static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-
-		public static void DeleteKey(string key) {
-			Values.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll() {
-			Values.Clear();
-			Save();
-		}
-
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value); }
 
 		public static int GetInt(string key, int defaultValue = 0) {
@@ -170,13 +144,8 @@ namespace UnityEngine {
 	/// <summary>Text assets from the Resources folder copied beside the game (src/Resources).</summary>
 	public static class Resources {
 		public static Object Load(string path) {
-			string basePath = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-			foreach (string extension in new[] { ".txt", ".json", ".xml", ".csv", ".bytes" }) {
-				if (File.Exists(basePath + extension)) {
-					return new TextAsset(Path.GetFileName(path), File.ReadAllText(basePath + extension));
-				}
-			}
-			return null;
+			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path) + ".txt";
+			return File.Exists(file) ? new TextAsset(Path.GetFileName(path), File.ReadAllText(file)) : null;
 		}
 
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
@@ -197,7 +166,6 @@ namespace UnityEngine {
 		public bool loop;
 		public bool mute;
 		public float volume = 1f;
-		public float pitch = 1f;
 		private bool playing;
 		private double endTime;
 
@@ -211,12 +179,6 @@ namespace UnityEngine {
 			endTime = Engine.time + clip.length;
 			if (!mute && volume > 0f) {
 				Engine.Print("Sound: " + clip.name + (loop ? " (loop)" : ""));
-			}
-		}
-
-		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) {
-			if (!mute && volume * volumeScale > 0f) {
-				Engine.Print("Sound: " + oneShot.name);
 			}
 		}
 
@@ -278,7 +240,6 @@ namespace UnityEngine.SocialPlatforms {
 	public interface ILocalUser {
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
-		string userName { get; }
 	}
 
 	internal class LocalUser : ILocalUser {
@@ -298,10 +259,5 @@ namespace UnityEngine.SocialPlatforms {
 namespace UnityEngine.iOS {
 
 	public enum DeviceGeneration {
-		Unknown = 0,
-		iPhone4 = 8,
-		iPhone5 = 18,
-		iPhone6 = 28,
-		iPadAir2 = 31
 	}
 }

@@ -27,14 +27,10 @@ namespace UnityEngine {
 			}
 		}
 
-		public Color GetColor(string propertyName) { return m_Color; }
-
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : Vector2.zero; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
 		public Vector2 GetTextureScale(string propertyName) { Vector2 v; return scales.TryGetValue(propertyName, out v) ? v : Vector2.one; }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
 	}
 
 	public class Renderer : Behaviour {
@@ -116,9 +112,7 @@ namespace UnityEngine {
 	}
 
 	public enum FogMode {
-		Linear = 1,
-		Exponential,
-		ExponentialSquared
+		ExponentialSquared = 3
 	}
 
 	public static class RenderSettings {
@@ -137,7 +131,6 @@ namespace UnityEngine {
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public float depth;
 		public int cullingMask = -1;
 
@@ -193,8 +186,6 @@ namespace UnityEngine {
 			Vector3 v = WorldToViewportPoint(world);
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
-
-		public Vector3 ScreenToViewportPoint(Vector3 screen) { return new Vector3(screen.x / Screen.width, screen.y / Screen.height, screen.z); }
 
 		/// <summary>From the near plane through the screen point.</summary>
 		public Ray ScreenPointToRay(Vector3 screen) {

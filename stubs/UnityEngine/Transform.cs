@@ -1,5 +1,4 @@
 // Stand-in for Unity's engine (not Unity itself): the transform hierarchy with local and world poses.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -9,7 +8,7 @@ namespace UnityEngine {
 		Self
 	}
 
-	public class Transform : Component, IEnumerable {
+	public class Transform : Component {
 		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		private Vector3 localPos;
@@ -19,11 +18,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
-
-		public Vector3 localEulerAngles {
-			get { return localRot.eulerAngles; }
-			set { localRot = Quaternion.Euler(value); }
-		}
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPos : parentTransform.TransformPoint(localPos); }
@@ -88,10 +82,6 @@ namespace UnityEngine {
 
 		private static float Divide(float a, float b) { return b == 0 ? a : a / b; }
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		/// <summary>Finds a child by name or path ("a/b"), inactive ones included.</summary>
 		public Transform Find(string path) {
 			Transform current = this;
@@ -110,17 +100,6 @@ namespace UnityEngine {
 			}
 			return current;
 		}
-
-		public bool IsChildOf(Transform other) {
-			for (Transform t = this; t != null; t = t.parentTransform) {
-				if (t == other) {
-					return true;
-				}
-			}
-			return false;
-		}
-
-		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
 		internal IEnumerable<Transform> SelfAndDescendants() {
 			yield return this;
@@ -142,11 +121,7 @@ namespace UnityEngine {
 			return new Vector3(Divide(p.x, localScl.x), Divide(p.y, localScl.y), Divide(p.z, localScl.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
 		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
-		public void Translate(Vector3 translation) { localPos += localRot * translation; }
 
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 
@@ -157,10 +132,6 @@ namespace UnityEngine {
 				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 			}
 		}
-
-		public void Rotate(Vector3 eulerAngles) { localRot = localRot * Quaternion.Euler(eulerAngles); }
-
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 
