@@ -138,8 +138,30 @@ public static class GameScene {
 		return quitMenu;
 	}
 
+	// A phone's record up to 7 inches, a tablet's from there, each with its own items.
 	static TouchletSelector Selector (GameObject owner) {
-		Movelet movelet = Engine.Prefab("Movelet").AddComponent<Movelet>();
+		TouchletSelector selector = owner.AddComponent<TouchletSelector>();
+		selector.possibleSelections = new List<TouchletSelector.TouchletSelectorRecord> {
+			Record(0f, 7f, true, MoveletPrefab("Movelet", 2f, 3.5f), AnchorPrefab("TouchletAnchor", new Rect(3f, -3.5f, 4f, 2.5f))),
+			// The larger screen: longer paths, and targets over more of the thumb's corner.
+			Record(7f, 100f, false, MoveletPrefab("TabletMovelet", 3f, 4.5f), AnchorPrefab("TabletTouchletAnchor", new Rect(1.5f, -4f, 4.5f, 3f)))
+		};
+		return selector;
+	}
+
+	static TouchletSelector.TouchletSelectorRecord Record (float minInches, float maxInches, bool defaultSetting, Movelet movelet, TouchletAnchor anchor) {
+		return new TouchletSelector.TouchletSelectorRecord {
+			generationsForIos = new List<UnityEngine.iOS.DeviceGeneration>(),
+			minInchesForAndroid = minInches,
+			maxInchesForAndroid = maxInches,
+			defaultSetting = defaultSetting,
+			movelets = new List<Movelet> { movelet },
+			touchletAnchors = new List<TouchletAnchor> { anchor }
+		};
+	}
+
+	static Movelet MoveletPrefab (string name, float minLineSize, float maxLineSize) {
+		Movelet movelet = Engine.Prefab(name).AddComponent<Movelet>();
 		movelet.moverObjectPrefab = Engine.Prefab("Mover").AddComponent<TrailRenderer>();
 		movelet.moverObjectPrefab.sharedMaterial = Paint(Color.white);
 		movelet.moverObjectPrefab.time = 0.3f;
@@ -148,7 +170,7 @@ public static class GameScene {
 		movelet.startPointObjectPrefab = Quad(Engine.Prefab("StartPoint"), 0.8f, 0.8f, Color.white);
 		movelet.lineRendererPrefab = Engine.Prefab("Line").AddComponent<LineRenderer>();
 		movelet.lineRendererPrefab.sharedMaterial = Paint(Color.white);
-		movelet.lineSize = new Movelet.LineSize { min = 2f, max = 3.5f };
+		movelet.lineSize = new Movelet.LineSize { min = minLineSize, max = maxLineSize };
 		movelet.startRotations.Add(new Movelet.NextMoveRotation { minRotation = -150f, maxRotation = 150f });
 		movelet.consecutiveRotations.Add(new Movelet.NextMoveRotation { minRotation = 45f, maxRotation = 135f });
 		movelet.consecutiveRotations.Add(new Movelet.NextMoveRotation { minRotation = -135f, maxRotation = -45f });
@@ -158,24 +180,15 @@ public static class GameScene {
 		movelet.effects.breakOut = Particles("MoveletBreakOut");
 		movelet.effects.success = Particles("MoveletSuccess");
 		movelet.effects.activationStartPoint = Particles("MoveletStartPointFX");
+		return movelet;
+	}
 
-		TouchletAnchor anchor = Quad(Engine.Prefab("TouchletAnchor"), 1f, 1f, Color.white).AddComponent<TouchletAnchor>();
-		// The right thumb's corner of the screen; left-handed players get it mirrored.
-		anchor.area = new Rect(3f, -3.5f, 4f, 2.5f);
+	// The right thumb's corner of the screen; left-handed players get it mirrored.
+	static TouchletAnchor AnchorPrefab (string name, Rect area) {
+		TouchletAnchor anchor = Quad(Engine.Prefab(name), 1f, 1f, Color.white).AddComponent<TouchletAnchor>();
+		anchor.area = area;
 		anchor.timingCirclePrefab = Particles("TimingCircle");
-
-		TouchletSelector selector = owner.AddComponent<TouchletSelector>();
-		selector.possibleSelections = new List<TouchletSelector.TouchletSelectorRecord> {
-			new TouchletSelector.TouchletSelectorRecord {
-				generationsForIos = new List<UnityEngine.iOS.DeviceGeneration>(),
-				minInchesForAndroid = 0f,
-				maxInchesForAndroid = 100f,
-				defaultSetting = true,
-				movelets = new List<Movelet> { movelet },
-				touchletAnchors = new List<TouchletAnchor> { anchor }
-			}
-		};
-		return selector;
+		return anchor;
 	}
 
 	/// <summary>

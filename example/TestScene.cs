@@ -3,7 +3,7 @@ using static Scenes;
 
 /// <summary>
 /// The developers' test scene: one TestTouchlet spawned in front of the camera, and a horizontal
-/// swipe recogniser, which logs what it finds.
+/// and a vertical swipe recogniser, which log what they find.
 /// </summary>
 public static class TestScene {
 
@@ -20,5 +20,6 @@ public static class TestScene {
 
 		new GameObject("TestSpawning").AddComponent<TestSpawning>().touchletAnchorPrefab = touchlet;
 		new GameObject("SwipeRecognizer").AddComponent<SwipeRecognizer>();
+		new GameObject("VerticalSwipeRecognizer").AddComponent<SwipeRecognizer>().swipeType = SwipeRecognizer.SwipeType.Vertical;
 	}
 }

@@ -149,6 +149,31 @@ public class SceneTests : EngineTest {
 	}
 
 	[Fact]
+	public void ATabletScreenPlaysTheTabletRecordsItemsAndThePhoneScreenThePhones () {
+		Load("GameScene", "wait 0.1");
+		Assert.Contains("Visible Screensize 4.58939in", output.ToString());
+		TouchletSelector selector = GameObject.Find("GameSceneController").GetComponent<TouchletSelector>();
+		Assert.Equal("Movelet", selector.GetMovelets()[0].name);
+
+		Engine.SetScreen(2048, 1536, 264);
+		Load("GameScene", "wait 9");
+		Assert.Contains("Visible Screensize 9.69697in", output.ToString());
+		selector = GameObject.Find("GameSceneController").GetComponent<TouchletSelector>();
+		Assert.Equal("TabletMovelet", selector.GetMovelets()[0].name);
+		Assert.Equal("TabletTouchletAnchor", selector.GetTouchletAnchors()[0].name);
+		Assert.True(PlayItem());
+	}
+
+	[Fact]
+	public void ZenChosenInTheMenuPlaysTheZenRound () {
+		Load("MenuScene", "wait 0.1", "tap ModeNextButton", "tap PlayButton");
+		Assert.Contains("Sound: music_zen_loop", Run("wait 2"));
+		Assert.Equal("ZenScene", Engine.CurrentScene);
+		Assert.NotNull(GameObject.Find("ZenRoundIntro(Clone)"));
+		Assert.Matches("MasterLine1 .* \"[A-Z]", Run("show"));
+	}
+
+	[Fact]
 	public void FirstPlayShowsTheTutorialThenTheRound () {
 		Load("MenuScene", "wait 0.1", "tap PlayButton", "wait 8");
 		Assert.Equal("GameScene", Engine.CurrentScene);
@@ -213,5 +238,6 @@ public class SceneTests : EngineTest {
 		Assert.Matches("TestTouchlet\\(Clone\\) \\(640, 360\\) #FF0000FF", Load("TestScene", "wait 0.5", "show"));
 		Assert.Contains("TestTouchlet(Clone) (640, 360) #00FF00FF", Run("wait 1.5", "tap TestTouchlet(Clone)", "show"));
 		Assert.Contains("Found a swipe!  Direction: Right", Run("drag 300 500 600 500"));
+		Assert.Contains("Found a swipe!  Direction: Down", Run("drag 640 450 640 150"));
 	}
 }
