@@ -716,6 +716,8 @@ public class GameSceneController : MonoBehaviour
 				loadedInterstitial.Destroy();  
 			};
 		    loadedInterstitial.Show();
+		} else {
+			loadedInterstitial.Destroy();
 		}
 		Application.LoadLevel ("MenuScene");
 	}
@@ -815,8 +817,8 @@ public class GameSceneController : MonoBehaviour
 	private Rect _moveletRect;
 	private Rect GetMoveletRect() {
 		if (_moveletRect == default(Rect)) {
-			Vector3 topLeft = hud.transform.InverseTransformDirection(hud.ViewportToWorldPoint(new Vector3(0, 0, hud.nearClipPlane)));
-			Vector3 bottomRight = hud.transform.InverseTransformDirection(hud.ViewportToWorldPoint(new Vector3(1, 1, hud.nearClipPlane)));
+			Vector3 topLeft = hud.transform.InverseTransformPoint(hud.ViewportToWorldPoint(new Vector3(0, 0, hud.nearClipPlane)));
+			Vector3 bottomRight = hud.transform.InverseTransformPoint(hud.ViewportToWorldPoint(new Vector3(1, 1, hud.nearClipPlane)));
 			
 			topLeft = topLeft + new Vector3(padding.left, padding.bottom, 0);
 			bottomRight = bottomRight - new Vector3 (padding.right, padding.top, 0);

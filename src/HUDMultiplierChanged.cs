@@ -68,6 +68,7 @@ public class HUDMultiplierChanged : MonoBehaviour
 		currentMultiplier = multiplier;
 		// A new rise cancels any drift or move still running from the previous one.
 		StopAllCoroutines();
+		base.transform.position = startPosition;
 		multiplierMesh.text = "x" + multiplier;
 		base.gameObject.SetActive(value: true);
 		scaleInOut.StartScaleIn();

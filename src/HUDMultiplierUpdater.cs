@@ -83,7 +83,7 @@ public class HUDMultiplierUpdater : MonoBehaviour
 				multiplierX.text = string.Empty;
 				MarkMultiplierSteps(steps);
 			}
-			else if (currentMultiplier == multiplier)
+			else if (currentMultiplier >= multiplier)
 			{
 				multiplierX.text = "x";
 				this.multiplier.text = multiplier.ToString();
@@ -145,10 +145,19 @@ public class HUDMultiplierUpdater : MonoBehaviour
 		multiplier.GetComponent<Renderer>().material.color = origTextColor;
 		multiplierX.GetComponent<Renderer>().material.color = origXColor;
 		// The final display uses the latest value, including changes that arrived during the
-		// animation.
-		multiplier.text = currentMultiplier.ToString();
-		multiplierX.text = "x";
-		PlayComboUpSfx();
+		// animation; a fall back to 1 shows no number and plays the loss instead.
+		if (currentMultiplier == 1)
+		{
+			multiplier.text = string.Empty;
+			multiplierX.text = string.Empty;
+			PlayComboDownSfx(lostMultiplier: true);
+		}
+		else
+		{
+			multiplier.text = currentMultiplier.ToString();
+			multiplierX.text = "x";
+			PlayComboUpSfx();
+		}
 		MarkMultiplierSteps(currentStep);
 		currentlyUpgrading = false;
 	}

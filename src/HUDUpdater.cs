@@ -44,12 +44,16 @@ public class HUDUpdater : MonoBehaviour
 
 	private bool heartbeatActive;
 
+	private Color heartStartColor;
+
 	private PlayerStateManager playerStateManager;
 
 	private void Start()
 	{
 		// Shows zero enemies killed before any event arrives.
 		OnEnemyDeath(0);
+		// The pulse tints from and back to this color, even when a beat cuts the last pulse short.
+		heartStartColor = heartBeat.GetComponent<Renderer>().material.color;
 		PointManager.onPointsChange += OnPointsChanged;
 		GameSceneController.onLivesChanged += OnLivesChanged;
 		GameSceneController.onBeat += OnBeat;
@@ -62,6 +66,7 @@ public class HUDUpdater : MonoBehaviour
 		GameSceneController.onLivesChanged -= OnLivesChanged;
 		PointManager.onPointsChange -= OnPointsChanged;
 		GameSceneController.onBeat -= OnBeat;
+		GameSceneController.onVulnerableStateChanged -= OnVulnerableStateChanged;
 		GameSceneController.onEnemiesKilledChanged -= OnEnemyDeath;
 		// The elapsed play time is handed on when the HUD is destroyed.
 		DataTransfer.Set("levelTime", timer);
@@ -153,10 +158,9 @@ public class HUDUpdater : MonoBehaviour
 	{
 		if (heartbeatActive)
 		{
-			// Stops every coroutine on this component, including a point count-up in progress,
-			// which leaves the text at its last displayed value.
-			StopAllCoroutines();
-			StartCoroutine(BeatHeart(beatDuration));
+			// Stops only the pulse still running; a point count-up in progress goes on.
+			StopCoroutine("BeatHeart");
+			StartCoroutine("BeatHeart", beatDuration);
 			SoundManager.PlaySfx("game_player_heartbeat");
 		}
 	}
@@ -169,7 +173,7 @@ public class HUDUpdater : MonoBehaviour
 		float scale = 1f;
 		float pi = 3.1415927f;
 		Vector3 startScale = Vector3.one;
-		Color startColor = heartBeat.GetComponent<Renderer>().material.color;
+		Color startColor = heartStartColor;
 		while (time < beatDuration)
 		{
 			float sinParam = time * xPerSecond + pi / 2f;

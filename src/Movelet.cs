@@ -220,7 +220,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 			Vector2 v = new Vector2(this.positions[0].x, this.positions[0].y);
 			// Only x and y are compared with the start point; the touch must land within
 			// maxDistance to begin tracing.
-			Vector2 vector = base.transform.parent.InverseTransformDirection(touch.camWorldPosition);
+			Vector2 vector = base.transform.parent.InverseTransformPoint(touch.camWorldPosition);
 			float num = Vector2.Distance(v, vector);
 			if (num <= this.maxDistance)
 			{
@@ -244,7 +244,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 			// finger, fails the movelet.
 			if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Began)
 			{
-				Vector3 position = base.transform.parent.InverseTransformDirection(touch.camWorldPosition);
+				Vector3 position = base.transform.parent.InverseTransformPoint(touch.camWorldPosition);
 				this.UpdatePosition(position);
 				this.ValidateMover();
 			}
@@ -674,6 +674,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		foreach (LineRenderer current in this.lineRenderers)
 		{
 			// Line renderers are destroyed, not pooled; they are recreated on the next Init.
+			UnityEngine.Object.Destroy(current.material);
 			UnityEngine.Object.Destroy(current.gameObject);
 		}
 		this.lineRenderers.Clear();

@@ -54,19 +54,11 @@ public class StatController : MonoBehaviour {
 
 
 		// New high score
-		if(playerStateManager.SetMaxEnemies(enemiesKilled) != 1) {
-			killNewRecord.SetActive(false);
-		}
-		if(playerStateManager.SetMaxScore(score) != 1) {
-			scoreNewRecord.SetActive(false);
-		}
-		if(playerStateManager.SetMaxStreak(highComboChain) != 1) {
-			streakNewRecord.SetActive(false);
-		}
+		killNewRecord.SetActive(playerStateManager.SetMaxEnemies(enemiesKilled) == 1);
+		scoreNewRecord.SetActive(playerStateManager.SetMaxScore(score) == 1);
+		streakNewRecord.SetActive(playerStateManager.SetMaxStreak(highComboChain) == 1);
 		// Time is cut to whole seconds for the record, for example 95.8 saves as 95.
-		if(playerStateManager.SetMaxTime((int)time) != 1) {
-			timeNewRecord.SetActive(false);
-		}
+		timeNewRecord.SetActive(playerStateManager.SetMaxTime((int)time) == 1);
 
 		// Achievements
 		achievementManager.Unlock("firstgame");

@@ -33,6 +33,8 @@ public class TestTouchlet : ITouchAware
         Easing easing = Easing.Get();
         GetComponent<Renderer>().material.color = Color.red;
         state = State.Start;
+        // Cleared before the first hit window so a tap from the last cycle does not count again.
+        hit = false;
 
         GameObject circle = ((Transform)Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation)).gameObject;
         ParticleSystem ps = circle.GetComponent<ParticleSystem>();
@@ -72,7 +74,8 @@ public class TestTouchlet : ITouchAware
         state = State.Start;
         transform.localPosition = initPos;
         GetComponent<Renderer>().material.color = Color.red;
-        Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation);
+        ps = ((Transform)Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation)).GetComponent<ParticleSystem>();
+        ps.playbackSpeed = ps.duration / animDuration;
 
         yield return new WaitForSeconds(1.5f);
         GetComponent<Renderer>().material.color = Color.blue;

@@ -134,7 +134,7 @@ public class TouchletAnchor : MonoBehaviour, ITouchEverywhere {
 			return true;
 		}
 		// Only x and y count, as for Movelet's start point.
-		Vector2 position = transform.parent.InverseTransformDirection(touch.camWorldPosition);
+		Vector2 position = transform.parent.InverseTransformPoint(touch.camWorldPosition);
 		if (Vector2.Distance(transform.localPosition, position) > maxDistance) {
 			return true;
 		}

@@ -123,6 +123,8 @@ public class SceneTests : EngineTest {
 		Assert.Matches("MasterLine1 .* \"[A-Z]", intro);
 		Assert.Matches("PupilLine2 .* \"[A-Z]", intro);
 
+		// The heart beating all round leaves each points count-up running to its end.
+		GameObject.Find("HUD").GetComponent<HUDUpdater>().OnVulnerableStateChanged(true);
 		// Five enemies make a wave.
 		bool waveShown = false;
 		for (int i = 0; i < 400 && !waveShown; i++) {
@@ -133,6 +135,7 @@ public class SceneTests : EngineTest {
 		string shown = Run("show");
 		Assert.Contains("Kills (1144, 670) \"5\"", shown);
 		Assert.Matches("Points .* \"[1-9]", shown);
+		Assert.Contains("Points (640, 670) \"" + PointManager.Get().GetPoints().ToString("N0") + "\"", Run("wait 1.5", "show"));
 		Assert.Contains("game_player_death_", output.ToString());
 
 		// A tap beside the items misses; items left alone make the player vulnerable, then cost lives.
