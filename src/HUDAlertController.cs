@@ -65,6 +65,6 @@ public class HUDAlertController : MonoBehaviour
 	{
 		// Deactivating hides the alert until it is enabled again, and that enable restarts the
 		// whole sequence.
-		base.gameObject.SetActive(value: false);
+		base.gameObject.SetActive(false);
 	}
 }

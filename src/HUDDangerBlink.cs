@@ -7,11 +7,11 @@ public class HUDDangerBlink : MonoBehaviour
 	/// </summary>
 	public void Blink(float beatTime)
 	{
-		base.gameObject.SetActive(value: true);
+		base.gameObject.SetActive(true);
 	}
 
 	public void StopBlink()
 	{
-		base.gameObject.SetActive(value: false);
+		base.gameObject.SetActive(false);
 	}
 }

@@ -63,7 +63,7 @@ public class HUDItemScore : MonoBehaviour
 			HUDItemScore newInstance = UnityEngine.Object.Instantiate(this);
 			// The clone is deactivated first so that its recursive ShowScore takes the display
 			// branch instead of spawning again.
-			newInstance.gameObject.SetActive(value: false);
+			newInstance.gameObject.SetActive(false);
 			// The clone takes the same parent, so the local position set later matches this
 			// label's coordinate space.
 			newInstance.gameObject.transform.parent = base.transform.parent;
@@ -83,7 +83,7 @@ public class HUDItemScore : MonoBehaviour
 				colorTransition.colorA = new Color(color.r, color.g, color.b, 0f);
 				colorTransition.colorB = color;
 			}
-			base.gameObject.SetActive(value: true);
+			base.gameObject.SetActive(true);
 		}
 	}
 }

@@ -33,7 +33,7 @@ public class HUDMultiplierChanged : MonoBehaviour
 	private void Awake()
 	{
 		PointManager.onMultiplierChanged += ShowNewMultiplier;
-		base.gameObject.SetActive(value: false);
+		base.gameObject.SetActive(false);
 	}
 
 	private void OnDestroy()
@@ -70,7 +70,7 @@ public class HUDMultiplierChanged : MonoBehaviour
 		StopAllCoroutines();
 		base.transform.position = startPosition;
 		multiplierMesh.text = "x" + multiplier;
-		base.gameObject.SetActive(value: true);
+		base.gameObject.SetActive(true);
 		scaleInOut.StartScaleIn();
 		colorTransition.TransitFromAToB();
 	}
@@ -82,7 +82,7 @@ public class HUDMultiplierChanged : MonoBehaviour
 
 	private void OnMoveEnded()
 	{
-		base.gameObject.SetActive(value: false);
+		base.gameObject.SetActive(false);
 		base.transform.position = startPosition;
 	}
 

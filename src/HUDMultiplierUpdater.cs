@@ -36,7 +36,7 @@ public class HUDMultiplierUpdater : MonoBehaviour
 	{
 		if (comboUpSfx != null)
 		{
-			comboUpSfx.gameObject.SetActive(value: true);
+			comboUpSfx.gameObject.SetActive(true);
 			comboUpSfx.Play();
 		}
 		SoundManager.PlaySfx("game_player_combo_up");
@@ -46,7 +46,7 @@ public class HUDMultiplierUpdater : MonoBehaviour
 	{
 		if (comboDownSfx != null)
 		{
-			comboDownSfx.gameObject.SetActive(value: true);
+			comboDownSfx.gameObject.SetActive(true);
 			comboDownSfx.Play();
 		}
 		if (lostMultiplier)

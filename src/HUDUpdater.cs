@@ -134,8 +134,8 @@ public class HUDUpdater : MonoBehaviour
 		{
 			// The broken heart takes the current pulse scale so the swap does not jump.
 			heartBeatBroken.transform.localScale = heartBeat.transform.localScale;
-			heartBeat.SetActive(value: false);
-			heartBeatBroken.SetActive(value: true);
+			heartBeat.SetActive(false);
+			heartBeatBroken.SetActive(true);
 		}
 	}
 
@@ -144,7 +144,7 @@ public class HUDUpdater : MonoBehaviour
 		enemyHealthMesh.text = amount.ToString("N0");
 		if (enemyDamageFX != null)
 		{
-			enemyDamageFX.gameObject.SetActive(value: true);
+			enemyDamageFX.gameObject.SetActive(true);
 			enemyDamageFX.Play();
 		}
 	}

@@ -61,7 +61,7 @@ public class HUDWaveRatingController : MonoBehaviour
 		{
 			ratingMesh.text = pointManager.GetLocalizedNameForCurrentWaveRating();
 		}
-		base.gameObject.SetActive(value: true);
+		base.gameObject.SetActive(true);
 		slider.ReInit();
 		StartCoroutine(DoTimedEvents(beatTime));
 	}

@@ -33,7 +33,7 @@ public class SlideWithUvStatic : MonoBehaviour
 
 	public void PaintIn(float duration)
 	{
-		base.gameObject.SetActive(value: true);
+		base.gameObject.SetActive(true);
 		StartCoroutine(DoPaint(duration, paintIn: true));
 	}
 
