@@ -34,7 +34,7 @@ public class AnimateUV : MonoBehaviour
 	void Update() 
 	{
 		// At most one frame advances per Update, even when several frame times have passed.
-		if(Time.time >= _lastFrameTime + (1.0f / (float)_fps))
+		if(Time.time >= _lastFrameTime + (1.0f / _fps))
 		{
 			iX++;
 			

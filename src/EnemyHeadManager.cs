@@ -12,7 +12,7 @@ public class EnemyHeadManager : MonoBehaviour
 	{
 		// The random value is capped by kills/90, so early on only low indices appear. Example:
 		// headCount 3, 30 kills, value 0.8 gives ceil(min(0.8, 0.333)*3) = 1.
-		int num = (int)Mathf.Ceil(Mathf.Min(UnityEngine.Random.value, (float)GameSceneController.Instance.enemiesKilled / 90f) * (float)this.headCount);
+		int num = (int)Mathf.Ceil(Mathf.Min(UnityEngine.Random.value, GameSceneController.Instance.enemiesKilled / 90f) * this.headCount);
 		// Ceil of zero gives 0, so it is raised to 1; the upper clamp guards against the product
 		// exceeding headCount.
 		if (num < 1)

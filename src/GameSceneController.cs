@@ -230,13 +230,13 @@ public class GameSceneController : MonoBehaviour
 		genderManager.ResetPlayerGender ();
 		playerGenderChar = (genderManager.GetPlayerGender () == GenderManager.Gender.Male ? "m" : "f");
 
-        itemScore = Instantiate(itemScorePrefab) as HUDItemScore;
+        itemScore = Instantiate(itemScorePrefab);
         SetGameObjectToHUDCenter(itemScore.gameObject);
 
-		dangerSymbol = Instantiate(dangerSymbolPrefab) as HUDDangerBlink;
+		dangerSymbol = Instantiate(dangerSymbolPrefab);
         SetGameObjectToHUDCenter(dangerSymbol.gameObject);
 
-		savedSymbol = Instantiate(savedSymbolPrefab) as HUDAlertController;
+		savedSymbol = Instantiate(savedSymbolPrefab);
         SetGameObjectToHUDCenter(savedSymbol.gameObject);
 
 		pointManager = PointManager.Get ();
@@ -327,7 +327,7 @@ public class GameSceneController : MonoBehaviour
 	/// </summary>
 	private void ShowIntro () {
 		wrongCollider.Deactivate ();
-		IntroController myIntroController = Instantiate (isZenMode ? zenIntroPrefab : normalIntroPrefab) as IntroController;
+		IntroController myIntroController = Instantiate (isZenMode ? zenIntroPrefab : normalIntroPrefab);
 		Transform introTransform = myIntroController.gameObject.transform;
 		Vector3 pos = introTransform.localPosition;
 
@@ -688,7 +688,7 @@ public class GameSceneController : MonoBehaviour
 
 	IEnumerator ShowTutorial () {
 		yield return new WaitForSeconds(0.3f);
-		TutorialController hint = Instantiate (tutorialControllerPrefab) as TutorialController;
+		TutorialController hint = Instantiate (tutorialControllerPrefab);
 		hint.onDone += () => StartCoroutine (StartAfterTutorial ());
 		hint.transform.parent = hud.transform;
 		hint.ShowHudHint ();
@@ -1054,7 +1054,7 @@ public class GameSceneController : MonoBehaviour
 
         public EnemyPool(List<GameObject> enemies) {
             foreach (GameObject enemy in enemies) {
-                GameObject createdEnemy = GameObject.Instantiate(enemy) as GameObject;
+                GameObject createdEnemy = GameObject.Instantiate(enemy);
                 createdEnemy.SetActive(false);
                 pool.Add (createdEnemy);
             }

@@ -160,7 +160,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 				return current;
 			}
 		}
-		Movelet movelet = (Movelet)UnityEngine.Object.Instantiate(prefab);
+		Movelet movelet = UnityEngine.Object.Instantiate(prefab);
 		Movelet.moveletPool[prefab].Add(movelet);
 		return movelet;
 	}
@@ -178,7 +178,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 
 	private LineRenderer CreateLineRenderer()
 	{
-		LineRenderer lineRenderer = (LineRenderer)UnityEngine.Object.Instantiate(this.lineRendererPrefab);
+		LineRenderer lineRenderer = UnityEngine.Object.Instantiate(this.lineRendererPrefab);
 		lineRenderer.useWorldSpace = false;
 		lineRenderer.transform.parent = base.transform.parent;
 		lineRenderer.transform.localRotation = Quaternion.identity;
@@ -398,7 +398,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		// Blinks for the remaining beats, toggling alpha every quarter beat. Example: 2 beats left
 		// at 0.5 s per beat gives 0.125 s steps, 8 toggles.
-		float duration = this.timePerBeat * (float)this.beatsToLiveRemaining;
+		float duration = this.timePerBeat * this.beatsToLiveRemaining;
 		float timerPerBlink = this.timePerBeat / 4f;
 		int blinkCount = 0;
 		Color col = this.moveletColors.active;
@@ -431,7 +431,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		if (this.startPointObject == null)
 		{
-			this.startPointObject = (GameObject)UnityEngine.Object.Instantiate(this.startPointObjectPrefab);
+			this.startPointObject = UnityEngine.Object.Instantiate(this.startPointObjectPrefab);
 			this.startPointObject.transform.parent = base.transform.parent;
 			this.startPointObject.transform.localRotation = Quaternion.identity;
 			this.startPointObject.name = "StartPointObject for Movelet #" + Movelet.objCount;
@@ -445,7 +445,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		if (this.moverObject == null)
 		{
-			this.moverObject = (TrailRenderer)UnityEngine.Object.Instantiate(this.moverObjectPrefab);
+			this.moverObject = UnityEngine.Object.Instantiate(this.moverObjectPrefab);
 			this.moverObject.transform.parent = base.transform.parent;
 			this.moverObject.transform.localRotation = Quaternion.identity;
 			this.moverObject.gameObject.name = "MoverObject for Movelet #" + Movelet.objCount;
@@ -460,7 +460,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		if (this.activationSystem == null)
 		{
-			this.activationSystem = (ParticleSystem)UnityEngine.Object.Instantiate(this.effects.activate);
+			this.activationSystem = UnityEngine.Object.Instantiate(this.effects.activate);
 			this.activationSystem.transform.parent = base.transform.parent;
 			this.activationSystem.gameObject.name = "Activation Particlesystem for Movelet # " + Movelet.objCount;
 		}
@@ -468,7 +468,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		this.activationSystem.gameObject.SetActive(false);
 		if (this.destroySystem == null)
 		{
-			this.destroySystem = (ParticleSystem)UnityEngine.Object.Instantiate(this.effects.destroy);
+			this.destroySystem = UnityEngine.Object.Instantiate(this.effects.destroy);
 			this.destroySystem.transform.parent = base.transform.parent;
 			this.destroySystem.gameObject.name = "Destroy Particlesystem for Movelet # " + Movelet.objCount;
 		}
@@ -476,7 +476,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		this.destroySystem.gameObject.SetActive(false);
 		if (this.breakOutSystem == null)
 		{
-			this.breakOutSystem = (ParticleSystem)UnityEngine.Object.Instantiate(this.effects.breakOut);
+			this.breakOutSystem = UnityEngine.Object.Instantiate(this.effects.breakOut);
 			this.breakOutSystem.transform.parent = base.transform.parent;
 			this.breakOutSystem.gameObject.name = "Breakout Particlesystem for Movelet # " + Movelet.objCount;
 		}
@@ -486,7 +486,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		{
 			if (this.successSystem == null)
 			{
-				this.successSystem = (ParticleSystem)UnityEngine.Object.Instantiate(this.effects.success);
+				this.successSystem = UnityEngine.Object.Instantiate(this.effects.success);
 				this.successSystem.transform.parent = base.transform.parent;
 				this.successSystem.gameObject.name = "Success Particlesystem for Movelet # " + Movelet.objCount;
 			}
@@ -494,7 +494,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		}
 		if (this.activationStartPointSystem == null)
 		{
-			this.activationStartPointSystem = (ParticleSystem)UnityEngine.Object.Instantiate(this.effects.activationStartPoint);
+			this.activationStartPointSystem = UnityEngine.Object.Instantiate(this.effects.activationStartPoint);
 			this.activationStartPointSystem.transform.parent = base.transform.parent;
 			this.activationStartPointSystem.gameObject.name = "Activation StartPoint Particlesystem for Movelet # " + Movelet.objCount;
 		}
@@ -510,7 +510,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 			Easing easing = Easing.Get();
 			// Tweens across the whole path in half a beat, split evenly over the segments.
 			// Example: 0.5 s per beat over 2 segments gives 0.125 s each.
-			float timePerSegment = this.timePerBeat / (float)this.SegmentAmount / 2f;
+			float timePerSegment = this.timePerBeat / this.SegmentAmount / 2f;
 			system.gameObject.SetActive(true);
 			system.Play();
 			for (int i = 0; i < this.SegmentAmount; i++)
@@ -562,7 +562,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		this.timePerBeat = timePerBeat;
 		// lineAmount must be 1 to the list's count, or the lookup throws.
 		this.beatsToLiveRemaining = this.timeToLiveInBeatsPerSegment[lineAmount - 1];
-		this.lifetime = (float)this.beatsToLiveRemaining * timePerBeat;
+		this.lifetime = this.beatsToLiveRemaining * timePerBeat;
 		this.InitStartPointObject(startPoint);
 		this.InitMoverObject(startPoint);
 		this.InitParticleSystems(startPoint);

@@ -13,7 +13,7 @@ public class TestSpawning : MonoBehaviour {
 	}
 
 	private void Spawn () {
-		GameObject go = Instantiate(touchletAnchorPrefab) as GameObject;
+		GameObject go = Instantiate(touchletAnchorPrefab);
 		go.transform.parent = Camera.main.transform;
 		go.transform.localPosition = Vector3.forward;
 

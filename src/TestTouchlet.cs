@@ -36,7 +36,7 @@ public class TestTouchlet : ITouchAware
         // Cleared before the first hit window so a tap from the last cycle does not count again.
         hit = false;
 
-        GameObject circle = ((Transform)Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation)).gameObject;
+        GameObject circle = Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation).gameObject;
         ParticleSystem ps = circle.GetComponent<ParticleSystem>();
         // Scales the effect so one full run lasts animDuration seconds; a 2 s particle duration
         // with animDuration 1 plays at speed 2.
@@ -74,7 +74,7 @@ public class TestTouchlet : ITouchAware
         state = State.Start;
         transform.localPosition = initPos;
         GetComponent<Renderer>().material.color = Color.red;
-        ps = ((Transform)Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation)).GetComponent<ParticleSystem>();
+        ps = Instantiate(TimingCircleEffect, transform.localPosition, transform.localRotation).GetComponent<ParticleSystem>();
         ps.playbackSpeed = ps.duration / animDuration;
 
         yield return new WaitForSeconds(1.5f);

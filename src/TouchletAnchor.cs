@@ -54,7 +54,7 @@ public class TouchletAnchor : MonoBehaviour, ITouchEverywhere {
 				return anchor;
 			}
 		}
-		TouchletAnchor created = (TouchletAnchor)Instantiate(prefab);
+		TouchletAnchor created = Instantiate(prefab);
 		pool[prefab].Add(created);
 		return created;
 	}
@@ -92,7 +92,7 @@ public class TouchletAnchor : MonoBehaviour, ITouchEverywhere {
 		transform.localPosition = new Vector3(rightHanded ? x : -x, Range(area.y, area.y + area.height), depth);
 		transform.localRotation = Quaternion.identity;
 		if (timingCircle == null) {
-			timingCircle = (ParticleSystem)Instantiate(timingCirclePrefab);
+			timingCircle = Instantiate(timingCirclePrefab);
 			timingCircle.transform.parent = transform;
 			timingCircle.transform.localPosition = Vector3.zero;
 			timingCircle.transform.localRotation = Quaternion.identity;

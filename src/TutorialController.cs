@@ -78,7 +78,7 @@ public class TutorialController : MonoBehaviour
         tutorialSteps = new GameObject[tutorialPages.Length];
         for(int i = 0; i < tutorialPages.Length; i++)
         {
-            tutorialSteps[i] = Instantiate(tutorialPages[i]) as GameObject;
+            tutorialSteps[i] = Instantiate(tutorialPages[i]);
             tutorialSteps[i].transform.parent = transform;
             tutorialSteps[i].transform.localPosition = Vector3.forward;
             tutorialSteps[i].transform.localScale = Vector3.one;
@@ -115,7 +115,7 @@ public class TutorialController : MonoBehaviour
 
     public void ShowHudHint()
     {
-        hudHint = Instantiate(hudHintPrefab) as AbstractTransitionSequence;
+        hudHint = Instantiate(hudHintPrefab);
         hudHint.transform.SetParent(transform);
         hudHint.transform.localScale = Vector3.one;
         hudHint.transform.localPosition = Vector3.zero;
