@@ -12,29 +12,29 @@ public class EnemyHeadManager : MonoBehaviour
 	{
 		// The random value is capped by kills/90, so early on only low indices appear. Example:
 		// headCount 3, 30 kills, value 0.8 gives ceil(min(0.8, 0.333)*3) = 1.
-		int num = (int)Mathf.Ceil(Mathf.Min(UnityEngine.Random.value, GameSceneController.Instance.enemiesKilled / 90f) * this.headCount);
+		int shownHead = (int)Mathf.Ceil(Mathf.Min(UnityEngine.Random.value, GameSceneController.Instance.enemiesKilled / 90f) * this.headCount);
 		// Ceil of zero gives 0, so it is raised to 1; the upper clamp guards against the product
 		// exceeding headCount.
-		if (num < 1)
+		if (shownHead < 1)
 		{
-			num = 1;
+			shownHead = 1;
 		}
-		else if (num > this.headCount)
+		else if (shownHead > this.headCount)
 		{
-			num = this.headCount;
+			shownHead = this.headCount;
 		}
 		for (int i = 1; i <= this.headCount; i++)
 		{
-			Transform transform = base.transform.Find("head" + i);
-			if (transform)
+			Transform headMesh = base.transform.Find("head" + i);
+			if (headMesh)
 			{
-				if (i != num)
+				if (i != shownHead)
 				{
-					transform.GetComponent<Renderer>().enabled = false;
+					headMesh.GetComponent<Renderer>().enabled = false;
 				}
 				else
 				{
-					transform.GetComponent<Renderer>().enabled = true;
+					headMesh.GetComponent<Renderer>().enabled = true;
 				}
 			}
 			else

@@ -153,11 +153,11 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		{
 			Movelet.moveletPool[prefab] = new List<Movelet>();
 		}
-		foreach (Movelet current in Movelet.moveletPool[prefab])
+		foreach (Movelet pooledMovelet in Movelet.moveletPool[prefab])
 		{
-			if (current.IsReady())
+			if (pooledMovelet.IsReady())
 			{
-				return current;
+				return pooledMovelet;
 			}
 		}
 		Movelet movelet = UnityEngine.Object.Instantiate(prefab);
@@ -217,19 +217,19 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		if (this.state == Movelet.State.Hitable && touch.phase == TouchPhase.Began)
 		{
-			Vector2 v = new Vector2(this.positions[0].x, this.positions[0].y);
+			Vector2 startPoint = new Vector2(this.positions[0].x, this.positions[0].y);
 			// Only x and y are compared with the start point; the touch must land within
 			// maxDistance to begin tracing.
-			Vector2 vector = base.transform.parent.InverseTransformPoint(touch.camWorldPosition);
-			float num = Vector2.Distance(v, vector);
-			if (num <= this.maxDistance)
+			Vector2 touchPosition = base.transform.parent.InverseTransformPoint(touch.camWorldPosition);
+			float distance = Vector2.Distance(startPoint, touchPosition);
+			if (distance <= this.maxDistance)
 			{
 				this.state = Movelet.State.Move;
 				// Switches from broadcast touches to this finger only, so other fingers cannot
 				// steer the mover.
 				InputManager.Get().UnRegisterFromTouchEvents(this);
 				FingerInputManager.Get().RegisterListener(touch.fingerId, this);
-				this.UpdatePosition(vector);
+				this.UpdatePosition(touchPosition);
 				this.moverObject.gameObject.SetActive(true);
 				SoundManager.PlaySfx("game_touchlet_hit", -1f);
 				this.slideId = SoundManager.PlaySfx("game_touchlet_slide", -1f);
@@ -566,19 +566,19 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		this.InitStartPointObject(startPoint);
 		this.InitMoverObject(startPoint);
 		this.InitParticleSystems(startPoint);
-		Vector3 vector = startPoint;
+		Vector3 endPoint = startPoint;
 		this.positions.Clear();
-		this.positions.Add(vector);
+		this.positions.Add(endPoint);
 		// The first direction is down, so start rotations are relative to down and later ones to
 		// the previous segment.
-		Vector3 vector2 = Vector3.down;
+		Vector3 direction = Vector3.down;
 		for (int i = 0; i < lineAmount; i++)
 		{
-			bool flag = false;
-			int num = 0;
+			bool segmentAdded = false;
+			int tries = 0;
 			// Up to four random tries per segment; if all fail that segment is skipped and the
 			// path becomes shorter.
-			while (num < 4 && !flag)
+			while (tries < 4 && !segmentAdded)
 			{
 				Movelet.NextMoveRotation nextMoveRotation;
 				if (i == 0)
@@ -591,19 +591,19 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 				}
 				float angle = UnityEngine.Random.Range(nextMoveRotation.minRotation, nextMoveRotation.maxRotation);
 				Quaternion rotation = Quaternion.AngleAxis(angle, Vector3.forward);
-				Vector3 vector3 = rotation * vector2;
-				float num2 = UnityEngine.Random.Range(this.lineSize.min, this.lineSize.max);
-				Vector3 rhs = vector + vector3 * num2;
+				Vector3 newDirection = rotation * direction;
+				float length = UnityEngine.Random.Range(this.lineSize.min, this.lineSize.max);
+				Vector3 nextPoint = endPoint + newDirection * length;
 				// allowedSpace is read with y as its top edge and y - height as its bottom; bounds
 				// are strict.
-				if (allowedSpace.x < rhs.x && allowedSpace.x + allowedSpace.width > rhs.x && allowedSpace.y > rhs.y && allowedSpace.y - allowedSpace.height < rhs.y)
+				if (allowedSpace.x < nextPoint.x && allowedSpace.x + allowedSpace.width > nextPoint.x && allowedSpace.y > nextPoint.y && allowedSpace.y - allowedSpace.height < nextPoint.y)
 				{
-					vector2 = vector3;
-					vector += vector2 * num2;
-					this.positions.Add(vector);
-					flag = true;
+					direction = newDirection;
+					endPoint += direction * length;
+					this.positions.Add(endPoint);
+					segmentAdded = true;
 				}
-				num++;
+				tries++;
 			}
 		}
 		if (this.positions.Count == 1)
@@ -671,11 +671,11 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		{
 			this.successSystem.gameObject.SetActive(false);
 		}
-		foreach (LineRenderer current in this.lineRenderers)
+		foreach (LineRenderer lineRenderer in this.lineRenderers)
 		{
 			// Line renderers are destroyed, not pooled; they are recreated on the next Init.
-			UnityEngine.Object.Destroy(current.material);
-			UnityEngine.Object.Destroy(current.gameObject);
+			UnityEngine.Object.Destroy(lineRenderer.material);
+			UnityEngine.Object.Destroy(lineRenderer.gameObject);
 		}
 		this.lineRenderers.Clear();
 		// Clears the event listeners so a reused instance does not call old subscribers.
@@ -711,9 +711,9 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 
 	private void SetColor(Color col)
 	{
-		foreach (LineRenderer current in this.lineRenderers)
+		foreach (LineRenderer lineRenderer in this.lineRenderers)
 		{
-			current.material.color = col;
+			lineRenderer.material.color = col;
 		}
 		this.startPointObject.GetComponent<Renderer>().material.color = col;
 	}

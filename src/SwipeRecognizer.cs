@@ -74,16 +74,16 @@ public class SwipeRecognizer : AbstractInput
 			}
 			// Measures drift on the cross axis; leaving comfortZone at any Moved event
 			// disqualifies the whole touch.
-			float num = (!this.isVertical) ? this.startPos.y : this.startPos.x;
-			float num2 = (!this.isVertical) ? this.position.y : this.position.x;
-			if (Mathf.Abs(num2 - num) > this.comfortZone)
+			float startCross = (!this.isVertical) ? this.startPos.y : this.startPos.x;
+			float currentCross = (!this.isVertical) ? this.position.y : this.position.x;
+			if (Mathf.Abs(currentCross - startCross) > this.comfortZone)
 			{
 				Debug.Log(string.Concat(new object[]
 				{
 					"Not a swipe. Swipe strayed ",
-					Mathf.Abs(num2 - num) * 100f,
+					Mathf.Abs(currentCross - startCross) * 100f,
 					"%ofScreen which is ",
-					(Mathf.Abs(num2 - num) - this.comfortZone) * 100f,
+					(Mathf.Abs(currentCross - startCross) - this.comfortZone) * 100f,
 					"%ofScreen outside the comfort zone."
 				}));
 				this.couldBeSwipe = false;
@@ -95,36 +95,36 @@ public class SwipeRecognizer : AbstractInput
 			{
 				break;
 			}
-			float num3 = (!this.isVertical) ? this.startPos.x : this.startPos.y;
-			float num4 = (!this.isVertical) ? this.position.x : this.position.y;
-			float num5 = Time.time - this.startTime;
+			float startMain = (!this.isVertical) ? this.startPos.x : this.startPos.y;
+			float endMain = (!this.isVertical) ? this.position.x : this.position.y;
+			float duration = Time.time - this.startTime;
 			// Only the main-axis component counts, so the distance is the absolute main-axis
 			// travel.
-			float magnitude = (new Vector3(0f, num4, 0f) - new Vector3(0f, num3, 0f)).magnitude;
+			float magnitude = (new Vector3(0f, endMain, 0f) - new Vector3(0f, startMain, 0f)).magnitude;
 			// Both limits are strict: a touch lasting exactly maxSwipeTime or moving exactly
 			// minSwipeDist is rejected.
-			if (num5 < this.maxSwipeTime && magnitude > this.minSwipeDist)
+			if (duration < this.maxSwipeTime && magnitude > this.minSwipeDist)
 			{
 				// Sign returns 1 for zero, and zero travel cannot pass minSwipeDist, so Left or
 				// Down is never skipped.
-				float num6 = Mathf.Sign(num4 - num3);
-				if (num6 > 0f)
+				float sign = Mathf.Sign(endMain - startMain);
+				if (sign > 0f)
 				{
 					this.lastSwipe = ((!this.isVertical) ? SwipeRecognizer.SwipeDirection.Right : SwipeRecognizer.SwipeDirection.Up);
 				}
-				else if (num6 < 0f)
+				else if (sign < 0f)
 				{
 					this.lastSwipe = ((!this.isVertical) ? SwipeRecognizer.SwipeDirection.Left : SwipeRecognizer.SwipeDirection.Down);
 				}
 				this.lastSwipeTime = Time.time;
 				Debug.Log("Found a swipe!  Direction: " + this.lastSwipe);
-				SwipeRecognizer.SwipeResult obj = new SwipeRecognizer.SwipeResult();
-				obj.direction = this.lastSwipe;
-				obj.startPos = this.startPos;
-				obj.endPos = this.position;
+				SwipeRecognizer.SwipeResult result = new SwipeRecognizer.SwipeResult();
+				result.direction = this.lastSwipe;
+				result.startPos = this.startPos;
+				result.endPos = this.position;
 				// Receivers on this object and its children get the SwipeResult; none are
 				// required.
-				base.gameObject.BroadcastMessage("OnSwipe", obj, SendMessageOptions.DontRequireReceiver);
+				base.gameObject.BroadcastMessage("OnSwipe", result, SendMessageOptions.DontRequireReceiver);
 			}
 			break;
 		}
