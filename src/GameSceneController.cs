@@ -817,13 +817,13 @@ public class GameSceneController : MonoBehaviour
 	private Rect _moveletRect;
 	private Rect GetMoveletRect() {
 		if (_moveletRect == default(Rect)) {
-			Vector3 topLeft = hud.transform.InverseTransformPoint(hud.ViewportToWorldPoint(new Vector3(0, 0, hud.nearClipPlane)));
-			Vector3 bottomRight = hud.transform.InverseTransformPoint(hud.ViewportToWorldPoint(new Vector3(1, 1, hud.nearClipPlane)));
+			Vector3 bottomLeft = hud.transform.InverseTransformPoint(hud.ViewportToWorldPoint(new Vector3(0, 0, hud.nearClipPlane)));
+			Vector3 topRight = hud.transform.InverseTransformPoint(hud.ViewportToWorldPoint(new Vector3(1, 1, hud.nearClipPlane)));
 			
-			topLeft = topLeft + new Vector3(padding.left, padding.bottom, 0);
-			bottomRight = bottomRight - new Vector3 (padding.right, padding.top, 0);
+			bottomLeft = bottomLeft + new Vector3(padding.left, padding.bottom, 0);
+			topRight = topRight - new Vector3 (padding.right, padding.top, 0);
 			
-			_moveletRect = new Rect(topLeft.x, bottomRight.y, bottomRight.x - topLeft.x, bottomRight.y - topLeft.y);
+			_moveletRect = new Rect(bottomLeft.x, topRight.y, topRight.x - bottomLeft.x, topRight.y - bottomLeft.y);
 		}
 		return _moveletRect;
 	}
@@ -919,8 +919,8 @@ public class GameSceneController : MonoBehaviour
 				return testPoint;
 			} else {
 				
-				float distanceToStartPoint = Vector2.Distance(testPoint, currentMovelet.GetEndPoint());
-                float distanceToEndPoint = Vector2.Distance(testPoint, currentMovelet.GetStartPoint());
+				float distanceToEndPoint = Vector2.Distance(testPoint, currentMovelet.GetEndPoint());
+                float distanceToStartPoint = Vector2.Distance(testPoint, currentMovelet.GetStartPoint());
 
 				if (distanceToStartPoint > minDistanceBetweenMovelets && distanceToEndPoint > minDistanceBetweenMovelets) {
 					return testPoint;
@@ -1068,12 +1068,12 @@ public class GameSceneController : MonoBehaviour
                     index = 0;
                 }
             }
-            GameObject enemyPrefab = pool [index];
-            enemyPrefab.transform.localPosition = position;
-			enemyPrefab.transform.localRotation = rotation;
-            enemyPrefab.SetActive (true);
+            GameObject pooledEnemy = pool [index];
+            pooledEnemy.transform.localPosition = position;
+			pooledEnemy.transform.localRotation = rotation;
+            pooledEnemy.SetActive (true);
 
-            return enemyPrefab;
+            return pooledEnemy;
         }
     }
 }
