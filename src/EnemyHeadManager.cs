@@ -39,14 +39,7 @@ public class EnemyHeadManager : MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Debug.LogWarning(string.Concat(new object[]
-				{
-					"Head mesh head",
-					i,
-					" missing on ",
-					base.gameObject,
-					". HeadCount wrong?"
-				}));
+				UnityEngine.Debug.LogWarning("Head mesh head" + i + " missing on " + base.gameObject + ". HeadCount wrong?");
 			}
 		}
 	}

@@ -168,18 +168,17 @@ public class HUDUpdater : MonoBehaviour
 	private IEnumerator BeatHeart(float beatDuration)
 	{
 		// 4π per beat means the phase, which starts at π/2, covers two sine cycles in each beat.
-		float xPerSecond = 12.566371f / beatDuration;
+		float xPerSecond = 4f * Mathf.PI / beatDuration;
 		float time = 0f;
 		float scale = 1f;
-		float pi = 3.1415927f;
 		Vector3 startScale = Vector3.one;
 		Color startColor = heartStartColor;
 		while (time < beatDuration)
 		{
-			float sinParam = time * xPerSecond + pi / 2f;
+			float sinParam = time * xPerSecond + Mathf.PI / 2f;
 			// The second cycle (phase 2π to 4π) is held at rest, so the heart pulses only in the
 			// first half of the beat.
-			if (sinParam > pi * 2f && sinParam < pi * 4f)
+			if (sinParam > Mathf.PI * 2f && sinParam < Mathf.PI * 4f)
 			{
 				scale = 1f;
 			}
@@ -187,7 +186,7 @@ public class HUDUpdater : MonoBehaviour
 			{
 				float sinResult = Mathf.Sin(sinParam);
 				// Growth peaks at +25% and shrinking at -12.5%.
-				sinResult = ((!(sinResult < 0f)) ? (sinResult * 0.25f) : (sinResult * 0.125f));
+				sinResult = sinResult >= 0f ? sinResult * 0.25f : sinResult * 0.125f;
 				scale = 1f + sinResult;
 			}
 			heartBeat.transform.localScale = startScale * scale;

@@ -231,8 +231,8 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 				FingerInputManager.Get().RegisterListener(touch.fingerId, this);
 				this.UpdatePosition(touchPosition);
 				this.moverObject.gameObject.SetActive(true);
-				SoundManager.PlaySfx("game_touchlet_hit", -1f);
-				this.slideId = SoundManager.PlaySfx("game_touchlet_slide", -1f);
+				SoundManager.PlaySfx("game_touchlet_hit");
+				this.slideId = SoundManager.PlaySfx("game_touchlet_slide");
 				// Returning false on a hit, otherwise true; the meaning of the flag is set by the
 				// input manager.
 				return false;
@@ -287,7 +287,7 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		{
 			this.SetColor(this.moveletColors.fail);
 			base.StartCoroutine(this.MoveParticleSystem(false));
-			SoundManager.PlaySfx("game_touchlet_death", -1f);
+			SoundManager.PlaySfx("game_touchlet_death");
 		}
 		// Shortens the trail to a quarter beat so it fades out during the one-beat Fade.
 		this.moverObject.time = this.timePerBeat * 0.25f;
@@ -302,7 +302,6 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		yield return new WaitForSeconds(this.timePerBeat);
 		this.DeInit(false);
-		yield break;
 	}
 
 	/// <summary>
@@ -391,7 +390,6 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 		{
 			this.End(false);
 		}
-		yield break;
 	}
 
 	private IEnumerator Blink()
@@ -418,7 +416,6 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 			duration -= timerPerBlink;
 		}
 		this.SetColor(this.moveletColors.fail);
-		yield break;
 	}
 
 	private void Awake()
@@ -524,7 +521,6 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 			}
 			system.Stop();
 		}
-		yield break;
 	}
 
 	private void PlayBreakoutSystem()
@@ -688,7 +684,6 @@ public class Movelet : MonoBehaviour, ITouchEverywhere
 	{
 		yield return new WaitForSeconds(timer);
 		this.HideComplete();
-		yield break;
 	}
 
 	public Vector3 GetEndPoint()

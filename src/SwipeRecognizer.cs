@@ -78,14 +78,7 @@ public class SwipeRecognizer : AbstractInput
 			float currentCross = (!this.isVertical) ? this.position.y : this.position.x;
 			if (Mathf.Abs(currentCross - startCross) > this.comfortZone)
 			{
-				Debug.Log(string.Concat(new object[]
-				{
-					"Not a swipe. Swipe strayed ",
-					Mathf.Abs(currentCross - startCross) * 100f,
-					"%ofScreen which is ",
-					(Mathf.Abs(currentCross - startCross) - this.comfortZone) * 100f,
-					"%ofScreen outside the comfort zone."
-				}));
+				Debug.Log("Not a swipe. Swipe strayed " + Mathf.Abs(currentCross - startCross) * 100f + "%ofScreen which is " + (Mathf.Abs(currentCross - startCross) - this.comfortZone) * 100f + "%ofScreen outside the comfort zone.");
 				this.couldBeSwipe = false;
 			}
 			break;

@@ -151,10 +151,10 @@ public class TouchletAnchor : MonoBehaviour, ITouchEverywhere {
 		if (success) {
 			PointManager.Get().GetAndAddPointsForMovelet(lifetime, Time.time - startTime, 1);
 			SetColor(colors.hit);
-			SoundManager.PlaySfx("game_touchlet_hit", -1f);
+			SoundManager.PlaySfx("game_touchlet_hit");
 		} else {
 			SetColor(colors.fail);
-			SoundManager.PlaySfx("game_touchlet_death", -1f);
+			SoundManager.PlaySfx("game_touchlet_death");
 		}
 		if (onEnd != null) {
 			onEnd(success);
