@@ -238,7 +238,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float PI = 3.14159274f;
+		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public const float Infinity = float.PositiveInfinity;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>First-commit parts that need nothing but the engine: markers, UV animation, the slider, enemy heads.</summary>
+/// <summary>Parts that need nothing but the engine: markers, UV animation, the slider, enemy heads.</summary>
 public class HudPartsTests : EngineTest {
 
 	private static T Make<T>(string name) where T : Component {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The seven jobs of the game, each played through the example's scenes and commands, reading what
+/// What the game offers, each played through the example's scenes and commands, reading what
 /// they print and what the screen shows.
 /// </summary>
 public class SceneTests : EngineTest {
