@@ -39,21 +39,17 @@ public class IntroController : MonoBehaviour
 		// Both "pupil-text" and "pupil-title" carry the pupil title; the lines fetched next can
 		// use either key.
 		Localizer.SetReplacement("pupil-text", title);
-		string masterLine1 = Localizer.Get("INTRO_MASTER_GAME_LINE1_VAR" + GetRandomTextIndex(numOfMasterTextLine1Variants), true);
-		masterTextLine1.text = masterLine1;
+		masterTextLine1.text = Localizer.Get("INTRO_MASTER_GAME_LINE1_VAR" + GetRandomTextIndex(numOfMasterTextLine1Variants), true);
 		Localizer.SetReplacement("pupil-title", title);
-		string masterLine2 = Localizer.Get("INTRO_MASTER_GAME_LINE2_VAR" + GetRandomTextIndex(numOfMasterTextLine2Variants), true);
-		masterTextLine2.text = masterLine2;
+		masterTextLine2.text = Localizer.Get("INTRO_MASTER_GAME_LINE2_VAR" + GetRandomTextIndex(numOfMasterTextLine2Variants), true);
 		string mentorGenderSuffix = GenderManager.Get().GetMentorGender() == GenderManager.Gender.Male ? "M" : "F";
 		// The title variable is reused for the master title, with the mentor's gender suffix.
 		title = Localizer.Get("INTRO_MASTER_TITLE_VAR" + randomTextIndex + mentorGenderSuffix, true);
 		Localizer.SetReplacement("master-title", title);
-		string pupilLine1 = Localizer.Get("INTRO_PUPIL_GAME_LINE1_VAR" + GetRandomTextIndex(numOfPupilTextLine1Variants), true);
-		pupilTextLine1.text = pupilLine1;
+		pupilTextLine1.text = Localizer.Get("INTRO_PUPIL_GAME_LINE1_VAR" + GetRandomTextIndex(numOfPupilTextLine1Variants), true);
 		// Sets the same value again right before the pupil's second line is resolved.
 		Localizer.SetReplacement("master-title", title);
-		string pupilLine2 = Localizer.Get("INTRO_PUPIL_GAME_LINE2_VAR" + GetRandomTextIndex(numOfPupilTextLine2Variants), true);
-		pupilTextLine2.text = pupilLine2;
+		pupilTextLine2.text = Localizer.Get("INTRO_PUPIL_GAME_LINE2_VAR" + GetRandomTextIndex(numOfPupilTextLine2Variants), true);
 	}
 
 	private int GetRandomTextIndex(int maxLines)
